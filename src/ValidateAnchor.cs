@@ -2,6 +2,7 @@ using ZALDETIX;
 using ZALDETIX.Project;
 using MUF.Calculate;
 using MUF.ACP.Calculate;
+using Calculate = MUF.ACP.Calculate.Calculate;
 using System;
 using System.Collections.Generic;
 using System.Linq;
