@@ -608,12 +608,12 @@ namespace ZALDETIX
         {
             tw.WriteLine(@"- Tension - concrete cone failure");
 
-            // The loop count comes from support 0, but Betancone is read from the winning fixing
-            // point.
+            // Evaluation builds only support 0, so every value is read from it; the winning fixing
+            // point is a corner number, not a support index.
             for (int i = 0; i < calculate.resultData.frames[0].beams[0].support[0].concreteConeFailure.anchorGroups.Count; i++)
             {
                 tw.WriteLine("Group: " + (i + 1));
-                tw.WriteLine("\tBetancone: " + calculate.resultData.frames[0].beams[0].support[calculate.resultData.winningFixingPoint].concreteConeFailure.anchorGroups[i].betanccone);
+                tw.WriteLine("\tBetancone: " + calculate.resultData.frames[0].beams[0].support[0].concreteConeFailure.anchorGroups[i].betanccone);
                 tw.WriteLine("\tcmin: " + calculate.anchorData.cmin);
                 tw.WriteLine("\tccrn: " + calculate.anchorData.ccrn);
                 tw.WriteLine("\tgammaMC: " + calculate.anchorData.tensGammaMc);
