@@ -45,7 +45,7 @@ namespace ZALDETIX
             {
                 Helper.Helper.ExtractIcon("ZALDETIX", Helper.Helper.MUunpackDirectory, 3);
             }
-            Icon = BitmapFrame.Create(new Uri(Helper.Helper.MUunpackDirectory + "icon.ico", UriKind.Relative));
+            Icon = BitmapFrame.Create(new Uri(Helper.Helper.MUunpackDirectory + "icon.ico", UriKind.Absolute));
         }
 
         public MainWindow _parent;

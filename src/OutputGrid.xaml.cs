@@ -57,7 +57,7 @@ namespace ZALDETIX {
 
             /*Icon*/
             if(!File.Exists(Helper.Helper.MUunpackDirectory + @"icon.ico")) { Helper.Helper.ExtractIcon("ZALDETIX", Helper.Helper.MUunpackDirectory, 3); }
-            Icon = BitmapFrame.Create(new Uri(Helper.Helper.MUunpackDirectory + "icon.ico", UriKind.Relative));
+            Icon = BitmapFrame.Create(new Uri(Helper.Helper.MUunpackDirectory + "icon.ico", UriKind.Absolute));
 
         }
 
