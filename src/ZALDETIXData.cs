@@ -17,8 +17,6 @@ namespace ZALDETIX
         public List<AnchorBulk_Strenght> anchorBulk_Strengths = new List<AnchorBulk_Strenght>();
         public List<Temperature> temperatures = new List<Temperature>();
         public string datafileversion;
-
-        [JsonIgnore]
         public string filepath;
 
         public ZALDETIXData(string path)

@@ -22,17 +22,22 @@ namespace MUF.Calculate
         public int StartCalc(string caller)
         {
             CalcFixingPoints support = resultData.frames[0].beams[0].support[0];
-            double steel = anchorData.nrks / anchorData.tensGammaMs;
-            double pullout = anchorData.nrkp / anchorData.tensGammaMc;
             double resistance;
             if (projectData.material.materialID < 0)
             {
+                double steel = anchorData.nrks / anchorData.tensGammaMs;
+                double pullout = anchorData.nrkp / anchorData.tensGammaMc;
+                foreach (CalcAnchor anchor in support.anchors)
+                {
+                    anchor.betansteel = anchor.n / 1000 / steel;
+                    anchor.betanpullout = anchor.n / 1000 / pullout;
+                }
                 resistance = Math.Min(steel, pullout);
             }
             else
             {
                 anchorData.gammamaterial = anchorData.gammaMs;
-                resistance = anchorData.anchorBulk_Strenght == null ? 0 : anchorData.anchorBulk_Strenght.frk / anchorData.gammaMs;
+                resistance = anchorData.anchorBulk_Strenght.frk / anchorData.gammaMs;
             }
             if (!(resistance > 0))
             {
@@ -41,11 +46,6 @@ namespace MUF.Calculate
 
             support.frd = resistance;
             support.betamultipleuse = support.tension / resultData.frames[0].beams[0].n3;
-            foreach (CalcAnchor anchor in support.anchors)
-            {
-                anchor.betansteel = anchor.n / 1000 / steel;
-                anchor.betanpullout = anchor.n / 1000 / pullout;
-            }
             resultData.finaltension = support.anchors.Max(x => x.n / 1000 / resistance);
             resultData.Verdict = resultData.finaltension <= 1 ? 1 : 0;
             return resultData.Verdict;
