@@ -781,7 +781,7 @@ namespace ZALDETIX
                     else return false;
                 }
             }
-            else if (projectData.material.category == Category.BASIS && projectData.material.ID > 0)
+            else if (projectData.material.category == Category.BASIS && projectData.material.ID >= 0)
             {
                 if (calculate.anchorBaseMaterial != null)
                 { 

@@ -100,6 +100,8 @@ namespace ZALDETIX.Tests
             Assert.Empty(Validate001(c => c.anchorBaseMaterial = new AnchorBaseMaterialData { cmin = 100, gsmin1 = 1100, gsmin2 = 700 }, tableMaterial));
             Assert.Equal(new[] { 826 }, Validate001(c => c.anchorBaseMaterial = new AnchorBaseMaterialData { cmin = 100, gsmin1 = 1100, gsmin2 = 800 }, tableMaterial));
             Assert.Equal(new[] { 826 }, Validate001(c => c.anchorBaseMaterial = new AnchorBaseMaterialData { cmin = 100, gsmin1 = 1200, gsmin2 = 700 }, tableMaterial));
+            // A table material may have ID 0.
+            Assert.Empty(Validate001(c => c.anchorBaseMaterial = new AnchorBaseMaterialData { cmin = 100, gsmin1 = 1100, gsmin2 = 700 }, p => p.material.ID = 0));
         }
     }
 }
