@@ -68,8 +68,8 @@ namespace ZALDETIX
             allFamilies = mdbData.families;
             allAnchors = mdbData.anchors;
             allAssortments = mdbData.assortments;
-            allFamilies.OrderBy(x => x.Sort);
-            allAnchors.OrderBy(x => x.Sort);
+            allFamilies = allFamilies.OrderBy(x => x.Sort).ToList();
+            allAnchors = allAnchors.OrderBy(x => x.Sort).ToList();
             isDebug = debug;
             List<int> AnchorErrorList = new List<int>();
             List<int> unsuitableReasonList = new List<int>();
@@ -1160,7 +1160,7 @@ namespace ZALDETIX
                 }
 
 
-                if (tempAnchorBaseMaterial != null)
+                if (tempAnchorBaseMaterial != null && bulkStrenghts != null)
                 {
                     if ((projectData.material.category == Project.Category.Concrete &&
                     family.Assessment.Contains("ETAG 001") && family.DesignMethods.Contains("A")))
