@@ -200,28 +200,30 @@ namespace ZALDETIX {
             Process processForPdfEngine = new Process();
             try {
                 processForPdfEngine = Process.Start(start);
-                // Waits at most 10 000 ms. A still-running engine is killed after its exit code is
-                // read.
+                // Waits at most 10 000 ms. A still-running engine is killed before its exit code is
+                // read, and a killed engine gives -1.
                 processForPdfEngine.WaitForExit(10000);
-                exitCode = processForPdfEngine.ExitCode;
                 if(!processForPdfEngine.HasExited) {
                     processForPdfEngine.Kill();
+                    processForPdfEngine.WaitForExit();
                 }
+                exitCode = processForPdfEngine.ExitCode;
             } catch(Exception ex) {
                 MessageBox.Show(ex.Message);
             }
-            //check exitcode and process output file
-            if(exitCode >= 0) {
+            //check exitcode and process output file; an engine that ended without the file failed
+            if(exitCode >= 0 && File.Exists(createPdf.pdfInfo.resourcesPath + @"\" + createPdf.pdfInfo.fileName)) {
                 bool pdfexists = false;
                 while(!pdfexists || !processForPdfEngine.HasExited) {
                     pdfexists = File.Exists(createPdf.pdfInfo.resourcesPath + @"\" + createPdf.pdfInfo.fileName);
                     System.Threading.Thread.Sleep(750);
                 }
-                Process.Start(createPdf.pdfInfo.resourcesPath + @"\" + createPdf.pdfInfo.fileName);
+                Process.Start(createPdf.pdfInfo.resourcesPath + @"\" + createPdf.pdfInfo.fileName)?.Dispose();
             } else {
                 System.Windows.Forms.MessageBox.Show("Failed to create PDF", "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 
             }
+            processForPdfEngine.Dispose();
             Mouse.OverrideCursor = Cursors.Arrow;
             // Only installation.jpeg is removed from the resources path. company.jpeg in the
             // unpack directory is overwritten on the next report.
@@ -252,6 +254,7 @@ namespace ZALDETIX {
                 img = new System.Drawing.Bitmap(bm);// important otherwise you will get a System.ArgumentException in Gdi+
             }
             img.Save(resourcesPath + "installation.jpeg", System.Drawing.Imaging.ImageFormat.Jpeg);
+            img.Dispose();
         }
 
         /// <summary>
@@ -296,7 +299,7 @@ namespace ZALDETIX {
                 // At most one row carries the arrow, so clearing the first marked row is enough
                 // before marking the new one.
                 foreach(ResultDataView res in this.approvedAnchors) { if(res.selector != null) { res.selector = null; break; } }
-                this.approvedAnchors[gridApproved.SelectedIndex].selector =
+                ((ResultDataView)this.gridApproved.SelectedItem).selector =
                     Helper.Helper.bitmapToBitmapImage(Helper.Helper.ImageBackgroundPolish(ZALDETIX.Properties.Resources._1419175657_arrow_right_01_24));
                 // The refresh is needed for the arrow to appear, because the selector change is
                 // not pushed to the grid by itself.
@@ -314,7 +317,7 @@ namespace ZALDETIX {
         private void gridRejected_SelectionChanged(object sender, SelectionChangedEventArgs e) {
             if(this.gridRejected.SelectedIndex >= 0) {
                 foreach(ResultDataView res in this.rejectedAnchors) { if(res.selector != null) { res.selector = null; break; } }
-                this.rejectedAnchors[gridRejected.SelectedIndex].selector =
+                ((ResultDataView)this.gridRejected.SelectedItem).selector =
                     Helper.Helper.bitmapToBitmapImage(Helper.Helper.ImageBackgroundPolish(ZALDETIX.Properties.Resources._1419175657_arrow_right_01_24));
                 this.gridRejected.Items.Refresh();
                 this.SelectPdf((ResultDataView)this.gridRejected.CurrentCell.Item, this.gridRejected.CurrentCell.Column.Header.ToString());
@@ -325,7 +328,7 @@ namespace ZALDETIX {
         private void gridUnsuitable_SelectionChanged(object sender, SelectionChangedEventArgs e) {
             if(this.gridUnsuitable.SelectedIndex >= 0) {
                 foreach(ResultDataView res in this.unsuitableAnchors) { if(res.selector != null) { res.selector = null; break; } }
-                this.unsuitableAnchors[gridUnsuitable.SelectedIndex].selector =
+                ((ResultDataView)this.gridUnsuitable.SelectedItem).selector =
                     Helper.Helper.bitmapToBitmapImage(Helper.Helper.ImageBackgroundPolish(ZALDETIX.Properties.Resources._1419175657_arrow_right_01_24));
                 this.gridUnsuitable.Items.Refresh();
                 this.SelectPdf((ResultDataView)this.gridUnsuitable.CurrentCell.Item, this.gridUnsuitable.CurrentCell.Column.Header.ToString());
