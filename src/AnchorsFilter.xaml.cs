@@ -365,12 +365,13 @@ namespace ZALDETIX
         private void doFilter()
         {
             // The toggle follows whether any criterion is set. Its handler then updates the status
-            // label and Active.
-            if (Is_Filter_Checked())
+            // label and Active. While the dialog loads, restoreFilterCheck sets it from the stored
+            // Active instead.
+            if (Is_Filter_Checked() && !formload)
             {
                 chkFilterActive.IsChecked = true;
             }
-            else
+            else if (!formload)
             {
                 chkFilterActive.IsChecked = false;
             }

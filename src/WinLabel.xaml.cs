@@ -94,8 +94,8 @@ namespace ZALDETIX
                     txtChangeLabel.Margin = new Thickness(0.0, 1.0, 0.0, 0.0);
                     // The buttons keep the same 21-px step, shifted right of the text box.
                     btnOk.Margin = new Thickness(txtChangeLabel.ActualWidth + 1.0, 1.0, 0.0, 0.0);
-                    btnCancel.Margin = new Thickness(txtChangeLabel.ActualWidth + 21.0, 1.0, 0.0, 0.0);
-                    btnInfinity.Margin = new Thickness(txtChangeLabel.ActualWidth + 42.0, 1.0, 0.0, 0.0);
+                    btnCancel.Margin = new Thickness(txtChangeLabel.ActualWidth + 22.0, 1.0, 0.0, 0.0);
+                    btnInfinity.Margin = new Thickness(txtChangeLabel.ActualWidth + 43.0, 1.0, 0.0, 0.0);
                 }
             }
             else
