@@ -94,10 +94,7 @@ namespace ZALDETIX
 
             // INFO: Setup variables for fire calculation
             // INFO: Save fire variables in aux variables
-            if (projectData.Fire.enabled)
-                tempConcreteClass = projectData.material.concreteClass;
-            else
-                tempConcreteClass = projectData.material.concreteClass;
+            tempConcreteClass = projectData.material.concreteClass;
 
             // While fire is enabled, the loop runs with the project class forced to C20/25. The
             // user's class is kept in tempConcreteClass and written back in the catch, the finally
@@ -244,14 +241,14 @@ namespace ZALDETIX
                     {
                         if (tempFam.Assessment.Contains("ETAG 020"))
                         {
-                            PopulateUsuitableReasonsList(tempFam, unsuitableReasonList, printMethodCounter);
+                            PopulateUnsuitableReasonsList(tempFam, unsuitableReasonList, printMethodCounter);
                             ResultDataView currentView = new ResultDataView(tempFam, E020calculateList[printMethodCounter]);
                             resDataView.Add(currentView);
                             printMethodCounter += 1;
                         }
                         else if (tempFam.Assessment.Contains("ETAG 001"))
                         {
-                            PopulateUsuitableReasonsList(tempFam, unsuitableReasonList, printMethodCounter001);
+                            PopulateUnsuitableReasonsList(tempFam, unsuitableReasonList, printMethodCounter001);
                             ResultDataView currentView = new ResultDataView(tempFam, E001calculateList[printMethodCounter001]);
                             resDataView.Add(currentView);
                             printMethodCounter001 += 1;
@@ -302,7 +299,7 @@ namespace ZALDETIX
                 }
                 finally
                 {
-                    // INFO: Restore fiver variables 
+                    // INFO: Restore fire variables
                     if (projectData.Fire.enabled)
                         projectData.material.concreteClass = tempConcreteClass;
                 }
@@ -328,9 +325,9 @@ namespace ZALDETIX
             List<Family> tempFamily = new List<Family>();
             List<Anchor> tempAnchors = new List<Anchor>();
             List<Assortment> tempAssortments = new List<Assortment>();
-            // Despite its name, usedFamily collects anchor IDs. With a size filter, only anchors
-            // returned by the filter are kept. Without one, every anchor of a kept family is kept.
-            List<int> usedFamily = new List<int>();
+            // With a size filter, only anchors returned by the filter are kept. Without one, every
+            // anchor of a kept family is kept.
+            List<int> usedAnchors = new List<int>();
 
             AnchorsFilter.FilterResult filter_results = AnchorsFilter.filter_family(projectData.Filter, allFamilies, allAnchors, true);
 
@@ -338,7 +335,7 @@ namespace ZALDETIX
             {
                 foreach (Anchor ah in filter_results.Anchor)
                 {
-                    usedFamily.Add(ah.ID);
+                    usedAnchors.Add(ah.ID);
                 }
             }
 
@@ -348,7 +345,7 @@ namespace ZALDETIX
                 List<Anchor> myNewTempAnchors = new List<Anchor>();
 
                 if (projectData.Filter.Size.Count > 0 && filter_results.Anchor != null)
-                    myNewTempAnchors.AddRange(allAnchors.Where(x => familie.ID == x.FamilyID).Where(x => usedFamily.Contains(x.ID)));
+                    myNewTempAnchors.AddRange(allAnchors.Where(x => familie.ID == x.FamilyID).Where(x => usedAnchors.Contains(x.ID)));
                 else
                     myNewTempAnchors.AddRange(allAnchors.Where(x => familie.ID == x.FamilyID));
 
@@ -370,7 +367,7 @@ namespace ZALDETIX
         /// Turns the numeric reason codes into text with getWords and adds a trailing space to
         /// each. The list is cleared first, so the entry shows only this anchor's reasons.
         /// </summary>
-        private static void PopulateUsuitableReasonsList(Family family, List<int> validate, int cont)
+        private static void PopulateUnsuitableReasonsList(Family family, List<int> validate, int cont)
         {
             
             if (family.Assessment.Contains("ETAG 020"))
@@ -399,7 +396,7 @@ namespace ZALDETIX
             if (errorList.Count > 0)
             {
                 string temp = "";
-                for (int i = 0; i < (errorList.Count); i++)
+                for (int i = 0; i < errorList.Count; i++)
                 {
                     temp += "- " + Helper.Helper.getWords(errorList[i].ToString()) + "\n";
                 }
@@ -1425,11 +1422,11 @@ namespace ZALDETIX
             String auxC = projectData.material.concreteClass;
             if (projectData.material.category == Project.Category.Concrete && projectData.material.ID < 0)
             {
-                E001calculateList[cont].bfck = (double)(double.Parse(@"" + auxC.Substring(1, 2)));
-                E001calculateList[cont].bfckcube = (double)(double.Parse(@"" + auxC.Substring(4, 2)));
+                E001calculateList[cont].bfck = double.Parse(auxC.Substring(1, 2));
+                E001calculateList[cont].bfckcube = double.Parse(auxC.Substring(4, 2));
 
-                E001calculateList[cont].fck = (double)(double.Parse(@"" + auxC.Substring(1, 2)));
-                E001calculateList[cont].fckcube = (double)(double.Parse(@"" + auxC.Substring(4, 2)));
+                E001calculateList[cont].fck = double.Parse(auxC.Substring(1, 2));
+                E001calculateList[cont].fckcube = double.Parse(auxC.Substring(4, 2));
             }
         }
 
@@ -1530,7 +1527,7 @@ namespace ZALDETIX
         }
 
         /// <summary>
-        /// Set fire variables based in the data given from bot anchor and material
+        /// Set fire variables based on the data given from both anchor and material
         /// </summary>
         /// <param name="cont"></param>
         private static void setFireVariables(int cont)
