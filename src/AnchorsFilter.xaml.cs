@@ -88,7 +88,6 @@ namespace ZALDETIX
             this.AllFamilies = mudata.families;
             // Sorts the datafile's own family list in place by Sort.
             this.AllFamilies.Sort((j1, j2) => j1.Sort.CompareTo(j2.Sort));
-            AllFamilies.GroupBy(x => x.Anchorname).Select(y => y.First());
             AllAnchors = mudata.families.SelectMany(x => x.anchors).ToList();
             // Ordering anchors by Df makes the size combo list ascending, because populateSizeList
             // adds sizes in first-seen order.
@@ -178,7 +177,7 @@ namespace ZALDETIX
                 // boxes above. Only one box per distinct code is added, and its Tag carries the
                 // code that SteelSelection writes into the filter.
                 lstSteel.Items.Add(cb[int.Parse(f.Steel)]);
-                ((System.Windows.Controls.CheckBox)lstSteel.Items[count]).Tag = f.Steel.ToString();
+                ((System.Windows.Controls.CheckBox)lstSteel.Items[count]).Tag = f.Steel;
                 count++;
             }
         }
@@ -277,7 +276,7 @@ namespace ZALDETIX
             if (SelectedValue != "0")
             {
                
-                projectdata.Filter.Size.Add(SelectedValue.ToString());
+                projectdata.Filter.Size.Add(SelectedValue);
             }
             else
             {
@@ -378,8 +377,8 @@ namespace ZALDETIX
             // Rebuilds the family list from the full set each time, so criteria never stack across
             // calls.
             IEnumerable<MU.Data.Family> tempFamilies = this.AllFamilies.OrderBy(x => x.Sort);
-            List<MU.Data.Family> FamEnumerable = tempFamilies.AsQueryable().ToList();
-            // filterSigleFam is false here, so ticked families do not hide others. They only drive
+            List<MU.Data.Family> FamEnumerable = tempFamilies.ToList();
+            // filterSingleFam is false here, so ticked families do not hide others. They only drive
             // the count and the calculation.
             tempFamilies = filter_family(projectdata.Filter, FamEnumerable, AllAnchors,false).Family;
             families.Clear();
@@ -393,7 +392,7 @@ namespace ZALDETIX
        /// list and an empty one leaves it untouched, so an all-empty filter returns every family
        /// sorted as given. The Anchor list holds only anchors that matched by size.
        /// </summary>
-       public static FilterResult filter_family(ZALDETIX.Project.Filter filterproject, List<MU.Data.Family> fam, List<MU.Data.Anchor> AllAnchors, bool filterSigleFam) 
+       public static FilterResult filter_family(ZALDETIX.Project.Filter filterproject, List<MU.Data.Family> fam, List<MU.Data.Anchor> AllAnchors, bool filterSingleFam) 
         {
             FilterResult myresult = new FilterResult();
             IEnumerable<MU.Data.Family> tempFamilies = fam;
@@ -409,10 +408,9 @@ namespace ZALDETIX
                     foreach (MU.Data.Anchor anchor in AllAnchors)
                     {
                         // Keeps an anchor when the chosen hole size lies between its larger of
-                        // Dnom and D plus 0.1 (the decimal constructor with scale 1 gives 0.1) and
-                        // its Df. For example, with Dnom 10, D 8 and Df 12, sizes 11 and 12 match,
-                        // while 10 does not, because 10.1 exceeds it.
-                        if ((Math.Max(anchor.Dnom, anchor.D) + new decimal(1, 0, 0, false, 1)) <= (myint) && myint <= anchor.Df)
+                        // Dnom and D plus 0.1, and its Df. For example, with Dnom 10, D 8 and Df
+                        // 12, sizes 11 and 12 match, while 10 does not, because 10.1 exceeds it.
+                        if (Math.Max(anchor.Dnom, anchor.D) + 0.1m <= myint && myint <= anchor.Df)
                         {
                             reducedAnchors.Add(anchor);
                         }
@@ -431,7 +429,7 @@ namespace ZALDETIX
             // When single families are requested and some are ticked, this returns early. The
             // steel, type and size reductions below are then skipped, but the anchors reduced by
             // size are still returned.
-            if (filterproject.FamilyID.Count > 0 & filterSigleFam)
+            if (filterproject.FamilyID.Count > 0 & filterSingleFam)
             {
                 foreach (MU.Data.Family family in tempFamilies)
                 {
@@ -448,7 +446,7 @@ namespace ZALDETIX
             if (filterproject.Steel.Count > 0)
             {
                 tempFamilies = (from x in tempFamilies
-                                where filterproject.Steel.Contains(x.Steel.ToString())
+                                where filterproject.Steel.Contains(x.Steel)
                                 orderby x.Sort
                                 select x);
             }
@@ -525,10 +523,9 @@ namespace ZALDETIX
             if (projectdata.Filter.Size.Count > 0)
             {
                 ComboboxItem myitem = ddlSize.Items.OfType<ComboboxItem>().FirstOrDefault(x => x.Value == projectdata.Filter.Size[0]);
-                int myindex;
                 // If the stored size no longer appears in the list, IndexOf returns -1 and the
                 // combo is left with no selection.
-                ddlSize.SelectedIndex = myindex = ddlSize.Items.IndexOf(myitem);
+                ddlSize.SelectedIndex = ddlSize.Items.IndexOf(myitem);
 
             }
 
@@ -610,22 +607,22 @@ namespace ZALDETIX
             {
                 if (projectdata.Filter.Size.Count> 0 && projectdata.Filter.FamilyID.Count == 0)
                 {
-                    countdia = countdia + (int)AllAnchors.Where(x => myfamily.ID == x.FamilyID)
+                    countdia = countdia + AllAnchors.Where(x => myfamily.ID == x.FamilyID)
                                                       .Where(x => projectdata.Filter.Size.Contains(x.Df.ToString("0"))).Count() ;
                 }
                        else if (projectdata.Filter.Size.Count > 0 && projectdata.Filter.FamilyID.Count > 0)
                        {
-                           countdia = countdia + (int)AllAnchors.Where(x => myfamily.ID == x.FamilyID)
+                           countdia = countdia + AllAnchors.Where(x => myfamily.ID == x.FamilyID)
                                                               .Where(x => projectdata.Filter.Size.Contains(x.Df.ToString("0")))
                                                               .Where(x => projectdata.Filter.FamilyID.Contains(x.ID.ToString("0"))).Count();
                        }
                        else if (projectdata.Filter.Size.Count == 0 && projectdata.Filter.FamilyID.Count > 0)
                        {
-                           countdia = countdia + (int)AllAnchors.Where(x => myfamily.ID == x.FamilyID)
+                           countdia = countdia + AllAnchors.Where(x => myfamily.ID == x.FamilyID)
                                                               .Where(x => projectdata.Filter.FamilyID.Contains(x.FamilyID.ToString("0"))).Count();
                        }
                        else {
-                           countdia = countdia + (int)AllAnchors.Where(x => myfamily.ID == x.FamilyID).Count();
+                           countdia = countdia + AllAnchors.Where(x => myfamily.ID == x.FamilyID).Count();
     
                        }
             }
