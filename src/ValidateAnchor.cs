@@ -89,7 +89,7 @@ namespace ZALDETIX
             }
             else 
             {
-                if (!ValidateMinumumDistance())
+                if (!ValidateMinimumDistance())
                 {
                     errorList.Add(824);
                 }
@@ -211,7 +211,7 @@ namespace ZALDETIX
             }
             else 
             {
-                if (!ValidateMinumumDistance())
+                if (!ValidateMinimumDistance())
                 {
                     errorList.Add(824);
                 }
@@ -642,7 +642,7 @@ namespace ZALDETIX
         }
 
         /// <returns>True oder False.</returns>
-        private static bool ValidateMinumumDistance()
+        private static bool ValidateMinimumDistance()
         {
             double checkedDistance = 0.0;
 
