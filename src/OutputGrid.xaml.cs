@@ -341,18 +341,16 @@ namespace ZALDETIX {
         /// approval document, and 310 opens the product picture. Other columns do nothing.
         /// </summary>
         private void SelectPdf(ResultDataView result, string column) {
-            if(((string)column).Contains(Helper.Helper.getWords("655"))) { this.BuildPdf(result); return; }
-            if(((string)column).Contains(Helper.Helper.getWords("631"))) {
+            if(column.Contains(Helper.Helper.getWords("655"))) { this.BuildPdf(result); return; }
+            if(column.Contains(Helper.Helper.getWords("631"))) {
                 // Families without the YesNo flag have no approval document, so the notice is
                 // shown instead.
                 if(result.family.YesNo) {
-                    int id = result.family.PdfApprovalID;
-                    this.showPDF(id); return;
+                    this.showPDF(result.family.PdfApprovalID); return;
                 } else { MessageBox.Show(Helper.Helper.getWords("257")); return; }
             }
-            if(((string)column).Contains(Helper.Helper.getWords("310"))) {
-                int id = result.family.PdfID;
-                this.showPDF(id); return;
+            if(column.Contains(Helper.Helper.getWords("310"))) {
+                this.showPDF(result.family.PdfID); return;
             }
             
         }
