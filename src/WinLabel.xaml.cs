@@ -59,7 +59,7 @@ namespace ZALDETIX
             // A fixed height of 21 fits the 20-px controls plus their 1-px top margin.
             this.MaxHeight = 21.0;
             this.MinHeight = 21.0;
-            this.Height = 21.0;   // eann Height bestimmen
+            this.Height = 21.0;   // dann Height bestimmen
 
 
             grdForm.Height = 21.0;                  // Gridwidth
@@ -79,7 +79,7 @@ namespace ZALDETIX
                 {
                     // absolut festsetzen 0.0, 1.0, 0.0, 0.0
 
-                    gridWidth = btnOk.ActualWidth + btnCancel.ActualWidth + btnInfinity.ActualWidth + offset;    // eanz width bestimmen
+                    gridWidth = btnOk.ActualWidth + btnCancel.ActualWidth + btnInfinity.ActualWidth + offset;    // ganze width bestimmen
 
                     btnOk.Margin = new Thickness(0.0, 1.0, 0.0, 0.0);
                     btnCancel.Margin = new Thickness(21.0, 1.0, 0.0, 0.0);
@@ -89,7 +89,7 @@ namespace ZALDETIX
                 {
                     // relativ festsetzen 0.0, 1.0, 0.0, 0.0
 
-                    gridWidth = txtChangeLabel.ActualWidth + btnOk.ActualWidth + btnCancel.ActualWidth + btnInfinity.ActualWidth + offset;    // eanz width bestimmen
+                    gridWidth = txtChangeLabel.ActualWidth + btnOk.ActualWidth + btnCancel.ActualWidth + btnInfinity.ActualWidth + offset;    // ganze width bestimmen
 
                     txtChangeLabel.Margin = new Thickness(0.0, 1.0, 0.0, 0.0);
                     // The buttons keep the same 21-px step, shifted right of the text box.
@@ -102,7 +102,7 @@ namespace ZALDETIX
             {
                 btnInfinity.Visibility = System.Windows.Visibility.Hidden;
 
-                gridWidth = txtChangeLabel.ActualWidth + btnOk.ActualWidth + btnCancel.ActualWidth + offset;    // eanz width bestimmen
+                gridWidth = txtChangeLabel.ActualWidth + btnOk.ActualWidth + btnCancel.ActualWidth + offset;    // ganze width bestimmen
             }
 
             this.MaxWidth = gridWidth;
