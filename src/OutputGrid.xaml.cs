@@ -211,14 +211,11 @@ namespace ZALDETIX {
             } catch(Exception ex) {
                 MessageBox.Show(ex.Message);
             }
-            //check exitcode and process output file; an engine that ended without the file failed
-            if(exitCode >= 0 && File.Exists(createPdf.pdfInfo.resourcesPath + @"\" + createPdf.pdfInfo.fileName)) {
-                bool pdfexists = false;
-                while(!pdfexists || !processForPdfEngine.HasExited) {
-                    pdfexists = File.Exists(createPdf.pdfInfo.resourcesPath + @"\" + createPdf.pdfInfo.fileName);
-                    System.Threading.Thread.Sleep(750);
-                }
-                Process.Start(createPdf.pdfInfo.resourcesPath + @"\" + createPdf.pdfInfo.fileName)?.Dispose();
+            //check exitcode and process output file; the engine has exited here, so an engine that
+            //ended without the file failed
+            string pdfPath = createPdf.pdfInfo.resourcesPath + @"\" + createPdf.pdfInfo.fileName;
+            if(exitCode >= 0 && File.Exists(pdfPath)) {
+                Process.Start(pdfPath)?.Dispose();
             } else {
                 System.Windows.Forms.MessageBox.Show("Failed to create PDF", "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 
